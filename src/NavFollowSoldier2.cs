@@ -135,7 +135,7 @@ public class NavFollowSoldier2 : MonoBehaviour
 		float minDistance = Mathf.Infinity;
 		GameObject[] objs = GameObject.FindGameObjectsWithTag(searchTag);
 		nearestObj = null;
-		if(!animation.IsPlaying("run") && animation.IsPlaying("firing"))
+		if(!animation.IsPlaying("run") && animation.IsPlaying("fire"))
 		{
 			nearestObj = target;
 			return nearestObj;
