@@ -81,7 +81,9 @@ public sealed class Coroutine {}
 public static partial class Host {
 	public static float FrameTime = 1f / 30;
 	public static Action<string> Log = Console.WriteLine;
-	public static Action<string> LogError = message => Console.Error.WriteLine(message);
+	// Errors are written once each, as Unity's console collapses repeats.
+	static readonly HashSet<string> errorsSeen = new HashSet<string>();
+	public static Action<string> LogError = message => { if (errorsSeen.Add(message)) Console.Error.WriteLine("Error: " + message); };
 	public static string PrefsFile;
 
 	public static string LoadedLevel { get { return Runtime.loadedLevel; } }
@@ -219,7 +221,12 @@ internal static class Runtime {
 	}
 	static object Invoke (MonoBehaviour b, MethodInfo m, object[] args) {
 		try { return m.Invoke(b, args); }
-		catch (TargetInvocationException e) { Host.LogError(e.InnerException.ToString()); return null; }
+		catch (TargetInvocationException e) { Error(e.InnerException); return null; }
+	}
+
+	static void Error (Exception e) {
+		var at = e.StackTrace?.Split('\n').FirstOrDefault(l => !l.Contains(" System.")) ?? "";
+		Host.LogError(e.GetType().Name + ": " + e.Message + " " + at.Trim());
 	}
 
 	internal static void SendMessage (GameObject go, string name, object value, bool hasValue, SendMessageOptions options) {
@@ -249,7 +256,7 @@ internal static class Runtime {
 	static void Advance (Routine r) {
 		try {
 			if (!r.body.MoveNext()) { r.done = true; return; }
-		} catch (Exception e) { Host.LogError(e.ToString()); r.done = true; return; }
+		} catch (Exception e) { Error(e); r.done = true; return; }
 		r.frame = frame;
 		r.until = r.body.Current is WaitForSeconds w ? Time.time + w.seconds : -1;
 	}
