@@ -65,7 +65,7 @@ public class Renderer : Component {
 }
 
 // Walks straight to its destination at its speed on the ground plane, facing the way it goes, and
-// stops within stoppingDistance.
+// comes to rest within stoppingDistance.
 public class NavMeshAgent : Behaviour {
 	public float speed = 3.5f, stoppingDistance;
 	public Vector3 destination;
@@ -84,9 +84,9 @@ public class NavMeshAgent : Behaviour {
 	public float remainingDistance { get { return hasDestination ? ToDestination().magnitude : 0; } }
 	internal void Tick (float deltaTime) {
 		var to = ToDestination();
-		float distance = to.magnitude, step = Mathf.Min(speed * deltaTime, distance - stoppingDistance);
-		if (!hasDestination || step <= 0) return;
-		transform.position = transform.position + to / distance * step;
+		float distance = to.magnitude;
+		if (!hasDestination || distance <= stoppingDistance || distance == 0) return;
+		transform.position = transform.position + to / distance * Mathf.Min(speed * deltaTime, distance);
 		transform.rotation = Quaternion.LookRotation(to);
 	}
 }

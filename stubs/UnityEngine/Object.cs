@@ -38,6 +38,10 @@ public class Object {
 	}
 }
 
+public class MissingReferenceException : Exception {
+	public MissingReferenceException (string message) : base(message) {}
+}
+
 public class Component : Object {
 	internal GameObject go;
 
@@ -156,7 +160,10 @@ public class Transform : Component {
 	public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
 	public Vector3 position {
-		get { return parentTransform is null ? localPos : parentTransform.TransformPoint(localPos); }
+		get {
+			if (destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
+			return parentTransform is null ? localPos : parentTransform.TransformPoint(localPos);
+		}
 		set { localPos = parentTransform is null ? value : parentTransform.InverseTransformPoint(value); }
 	}
 	public Quaternion rotation {
