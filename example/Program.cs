@@ -9,7 +9,8 @@ using UnityEngine;
 static class Program {
 	const string Usage = @"Commands (screen points in pixels, y up from the bottom-left; the screen is 1280x720):
   tap X Y              a finger down and up at a point (2 frames)
-  down ID X Y          finger ID goes down (1 frame); move ID X Y, up ID: moves, lifts it (1 frame each)
+  down ID X Y          finger ID (0, 1, ...: some scripts index touches by it) goes down (1 frame);
+  move ID X Y, up ID   moves it, lifts it (1 frame each)
   key NAME             a key pressed and let go (2 frames), e.g. key e, key left shift, key tab, key r
   keydown NAME, keyup NAME    a key held, let go (1 frame each)
   mouse N down|up      mouse button N (0 left, 1 right) held, let go (1 frame)
@@ -39,7 +40,7 @@ static class Program {
 			if (line == "" || line.StartsWith("#")) continue;
 			if (Console.IsInputRedirected) Console.WriteLine("> " + line);
 			if (line == "quit") break;
-			try { Run(line); } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line + "  (type help)"); }
+			try { Run(line); } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("? " + line + "  (type help)"); }
 		}
 	}
 
@@ -96,7 +97,7 @@ static class Program {
 	static void Show () {
 		Console.WriteLine("--- " + Host.LoadedLevel + ", time " + Time.time.ToString("0.00") + " ---");
 		foreach (var d in Host.Drawn) Console.WriteLine("  " + d);
-		foreach (GUIText t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText))) Console.WriteLine("  text " + t.name + ": " + t.text);
+		foreach (GUIText t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText))) if (t.enabled) Console.WriteLine("  text " + t.name + ": " + t.text);
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh))) Console.WriteLine("  " + t.name + ": " + t.text);
 		foreach (GUITexture g in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture))) {
 			if (!g.enabled) continue;

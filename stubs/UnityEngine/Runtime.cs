@@ -181,6 +181,9 @@ internal static class Runtime {
 				b.started = true;
 				if (Call(b, "Start") is IEnumerator e) StartCoroutine(b, e);
 			}
+		// Invokes come due after Start, before Update: Zombie's first Update needs the distance that
+		// its CheckDistance, invoked from Main at time 0, measures.
+		RunInvokes();
 		Each(behaviours, "FixedUpdate");
 		Each(behaviours, "Update");
 		foreach (var agent in Live<NavMeshAgent>()) if (agent.enabled) agent.Tick(Time.deltaTime);
@@ -190,7 +193,6 @@ internal static class Runtime {
 		Each(behaviours, "OnGUI");
 		GUI.EndFrame();
 		RunRoutines();
-		RunInvokes();
 		foreach (var obj in toDestroy.ToArray()) DestroyNow(obj);
 		toDestroy.Clear();
 		if (pendingLevel != null) {
