@@ -34,7 +34,7 @@ public class RotateForFPS3 : MonoBehaviour
 		touching = true;
 		
 		Touch currentTouch = Input.GetTouch(currentFingerId);
-		if(currentTouch.phase == TouchPhase.Moved || currentTouch.phase == TouchPhase.Stationary){
+		if(currentTouch.phase == TouchPhase.Began || currentTouch.phase == TouchPhase.Moved || currentTouch.phase == TouchPhase.Stationary){
 			deltaPos = currentTouch.deltaPosition * sensitivity;
 		}else{
 			currentFingerId = -1;
