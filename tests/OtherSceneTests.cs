@@ -34,6 +34,20 @@ public class OtherSceneTests : Play {
 		Assert.True(Get<PlayerDamageReciever>("Player").HP < 100);
 	}
 
+	[Fact] // Job 22: while its fire clip plays, the second soldier keeps its target though another comes nearer; then it takes the nearest.
+	public void SoldierKeepsItsTargetWhileTheFireClipPlays () {
+		Load(Scenes.Others);
+		var s2 = Get<NavFollowSoldier2>("Soldier2(Clone)");
+		for (int i = 0; i < 300 && !s2.animation.IsPlaying("fire"); i++) Host.Step(1);
+		var decoy = new GameObject("Decoy") { tag = "EnemyPos" };
+		decoy.transform.position = s2.transform.position + s2.transform.forward;
+		s2.ScanForTarget();
+		Assert.Equal(Find("PlayerPos").transform, s2.target);
+		Wait(1.1f);
+		s2.ScanForTarget();
+		Assert.Equal(decoy.transform, s2.target);
+	}
+
 	[Fact] // Job 23: the zombie turns to the player within chase range, walks at it, and stops close by.
 	public void ZombieWalksToThePlayerAndStops () {
 		Load(Scenes.Others);
