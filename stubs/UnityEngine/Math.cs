@@ -173,11 +173,8 @@ public static class Mathf {
 	public const float PI = (float)Math.PI;
 	public const float Infinity = float.PositiveInfinity;
 	public const float Deg2Rad = PI / 180;
-	public const float Rad2Deg = 180 / PI;
 
 	public static float Sin (float f) { return (float)Math.Sin(f); }
-	public static float Cos (float f) { return (float)Math.Cos(f); }
-	public static float Tan (float f) { return (float)Math.Tan(f); }
 	public static float Abs (float f) { return Math.Abs(f); }
 	public static int Abs (int i) { return Math.Abs(i); }
 	public static float Sign (float f) { return f >= 0 ? 1 : -1; }
@@ -212,9 +209,6 @@ public struct Color {
 	public static Color red { get { return new Color(1, 0, 0, 1); } }
 	public static Color green { get { return new Color(0, 1, 0, 1); } }
 	public static Color blue { get { return new Color(0, 0, 1, 1); } }
-	public static Color white { get { return new Color(1, 1, 1, 1); } }
-	public static Color black { get { return new Color(0, 0, 0, 1); } }
-	public static Color clear { get { return new Color(0, 0, 0, 0); } }
 }
 
 public struct Rect {

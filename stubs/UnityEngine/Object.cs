@@ -194,13 +194,6 @@ public class Transform : Component {
 	}
 	static float Divide (float a, float b) { return b == 0 ? 0 : a / b; }
 
-	public int childCount { get { return children.Count; } }
-	public Transform GetChild (int index) { return children[index]; }
-	public Transform Find (string childName) {
-		foreach (var c in children) if (c.go.name == childName) return c;
-		return null;
-	}
-
 	public void LookAt (Transform target) { LookAt(target.position); }
 	public void LookAt (Vector3 worldPosition) {
 		Vector3 dir = worldPosition - position;

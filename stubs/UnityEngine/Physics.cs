@@ -75,10 +75,9 @@ public class SphereCollider : Collider {
 public class Rigidbody : Component {
 	public bool isKinematic;
 	public int forces;
-	public Vector3 lastForce;
-	public void AddForce (Vector3 force) { forces++; lastForce = force; }
+	public void AddForce (Vector3 force) { forces++; }
 	public void AddRelativeTorque (Vector3 torque) { forces++; }
-	public void AddForceAtPosition (Vector3 force, Vector3 position) { forces++; lastForce = force; }
+	public void AddForceAtPosition (Vector3 force, Vector3 position) { forces++; }
 }
 
 public static class Physics {
