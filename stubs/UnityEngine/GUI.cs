@@ -42,7 +42,7 @@ namespace UnityEngine {
 
 		internal static void NewFrame() {
 			open.Clear(); open.Add(new Group());
-			pressSeen = 0; sliderCount = 0; current = null;
+			pressSeen = 0; sliderCount = 0;
 		}
 		internal static void EndFrame() {
 			while (open.Count > 1) Close();

@@ -303,10 +303,7 @@ internal static class Runtime {
 	internal static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 		var srcRoot = original as GameObject ?? ((Component)original).gameObject;
 		var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-		bool wasBuilding = building;
-		building = true;
 		var root = CloneTree(srcRoot, map);
-		building = wasBuilding;
 		root.name = srcRoot.name + "(Clone)";
 		root.transform.localPosition = position;
 		root.transform.localRotation = rotation;
