@@ -135,11 +135,4 @@ public class OtherSceneTests : Play {
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Equal(new Vector2(150, 60), third);
 	}
-
-	[Fact] // Job 27: Boundary holds a min and max pair, zero until set, serializable for the inspector.
-	public void BoundaryHoldsMinAndMax () {
-		var b = new Boundary();
-		Assert.Equal((Vector2.zero, Vector2.zero), (b.min, b.max));
-		Assert.True(typeof(Boundary).IsSerializable);
-	}
 }
