@@ -93,7 +93,8 @@ static class Program {
 		}
 	}
 
-	// What the last frame shows: the GUI drawn, the texts, the GUI textures and the menu's 3D buttons.
+	// What the last frame shows: the GUI drawn, the texts, the GUI textures, in a stage the player's view and the
+	// awake soldiers, and the menu's 3D buttons.
 	static void Show () {
 		Console.WriteLine("--- " + Host.LoadedLevel + ", time " + Time.time.ToString("0.00") + " ---");
 		foreach (var d in Host.Drawn) Console.WriteLine("  " + d);
@@ -112,6 +113,15 @@ static class Program {
 			Console.WriteLine("  Player HP " + player.GetComponent<PlayerDamageReciever>().HP.ToString("0") + "; enemies:" + near);
 		}
 		var cam = Camera.main;
+		bool stage = Array.IndexOf(Scenes.Stages, Host.LoadedLevel) >= 0;
+		if (stage && cam) {
+			Transform body = cam.transform.parent;
+			Console.WriteLine("  view: field of view " + cam.fieldOfView.ToString("0.0") + ", player at " + V(body.position) + ", heading " + body.eulerAngles.y.ToString("0.0")
+				+ ", pitch " + Mathf.DeltaAngle(0, cam.transform.localEulerAngles.x).ToString("0.0"));
+		}
+		if (stage)
+			foreach (DamageReciever d in UnityEngine.Object.FindObjectsOfType(typeof(DamageReciever)))
+				Console.WriteLine("  " + d.name + " at " + V(d.transform.position) + ", HP " + d.HP.ToString("0"));
 		if (Host.LoadedLevel != Scenes.Menu || !cam) return;
 		string taps = "";
 		foreach (var name in MenuScene.Tappable) {
@@ -122,4 +132,5 @@ static class Program {
 		Console.WriteLine("  3D buttons, tap at:" + taps);
 	}
 	static string P (float f) { return Mathf.RoundToInt(f).ToString(); }
+	static string V (Vector3 v) { return v.x.ToString("0.0") + " " + v.y.ToString("0.0") + " " + v.z.ToString("0.0"); }
 }
