@@ -113,15 +113,15 @@ static class Program {
 			Console.WriteLine("  Player HP " + player.GetComponent<PlayerDamageReciever>().HP.ToString("0") + "; enemies:" + near);
 		}
 		var cam = Camera.main;
-		bool stage = Array.IndexOf(Scenes.Stages, Host.LoadedLevel) >= 0;
-		if (stage && cam) {
-			Transform body = cam.transform.parent;
-			Console.WriteLine("  view: field of view " + cam.fieldOfView.ToString("0.0") + ", player at " + V(body.position) + ", heading " + body.eulerAngles.y.ToString("0.0")
-				+ ", pitch " + Mathf.DeltaAngle(0, cam.transform.localEulerAngles.x).ToString("0.0"));
-		}
-		if (stage)
+		if (Array.IndexOf(Scenes.Stages, Host.LoadedLevel) >= 0) {
+			if (cam) {
+				Transform body = cam.transform.parent;
+				Console.WriteLine("  view: field of view " + cam.fieldOfView.ToString("0.0") + ", player at " + V(body.position) + ", heading " + body.eulerAngles.y.ToString("0.0")
+					+ ", pitch " + Mathf.DeltaAngle(0, cam.transform.localEulerAngles.x).ToString("0.0"));
+			}
 			foreach (DamageReciever d in UnityEngine.Object.FindObjectsOfType(typeof(DamageReciever)))
 				Console.WriteLine("  " + d.name + " at " + V(d.transform.position) + ", HP " + d.HP.ToString("0"));
+		}
 		if (Host.LoadedLevel != Scenes.Menu || !cam) return;
 		string taps = "";
 		foreach (var name in MenuScene.Tappable) {
