@@ -110,6 +110,7 @@ public class FPSTouchPad : MonoBehaviour {
 	}
 	
 	public void Update () {	
+		if (!gui) return;								// Start lays out the graphic one frame late
 		if (!enumeratedJoysticks) {
 		    // This needs to be in update since joysticks are enabled and disabled during OnDisable
 		    joysticks =  FindObjectsOfType(typeof(Joystick)) as Joystick[];

@@ -108,6 +108,10 @@ public class NavFollowSoldier3 : MonoBehaviour
 	
 	public virtual void Update()
 	{
+		if (!navMeshAgent)
+		{
+			return;
+		}
 		if (canFire)
 		{
 			if (fireAnim)
@@ -339,13 +343,13 @@ public class NavFollowSoldier3 : MonoBehaviour
 			}
 			if (dmgScr.ATeam && UnityEngine.Random.Range(0, 3) != 0)
 			{
-				ambushTrans = ScoreKeeper.ambushAPoints[UnityEngine.Random.Range(0, ScoreKeeper.ambushAPoints.Length - 1)].transform;
+				ambushTrans = ScoreKeeper.ambushAPoints[UnityEngine.Random.Range(0, ScoreKeeper.ambushAPoints.Length)].transform;
 				navMeshAgent.SetDestination(ambushTrans.position);
 				StartCoroutine(Ambushing());
 			}
 			else if (dmgScr.BTeam && UnityEngine.Random.Range(0, 2) != 0)
 			{
-				ambushTrans = ScoreKeeper.ambushBPoints[UnityEngine.Random.Range(0, ScoreKeeper.ambushBPoints.Length - 1)].transform;
+				ambushTrans = ScoreKeeper.ambushBPoints[UnityEngine.Random.Range(0, ScoreKeeper.ambushBPoints.Length)].transform;
 				navMeshAgent.SetDestination(ambushTrans.position);
 				StartCoroutine(Ambushing());
 			}

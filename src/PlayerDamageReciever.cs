@@ -22,6 +22,7 @@ public class PlayerDamageReciever : MonoBehaviour
 	public virtual void ApplyDamage(float damage)
 	{
 		HP -= damage;
+		StopAllCoroutines();
 		StartCoroutine(SetBlood());
 		if (HP < 0)
 		{

@@ -29,7 +29,7 @@ public class RotateForFPS2 : MonoBehaviour
 				}
 				
 			}else if(targetId != -1){
-				Touch t = Input.GetTouch(targetId);
+				Touch t = Array.Find(Input.touches, f => f.fingerId == targetId);
 				if(t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved){
 					if(t.phase == TouchPhase.Moved) currentSens = Mathf.Lerp(currentSens, sensitivity, Time.deltaTime*10);
 					

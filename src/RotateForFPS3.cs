@@ -33,7 +33,7 @@ public class RotateForFPS3 : MonoBehaviour
 		
 		touching = true;
 		
-		Touch currentTouch = Input.GetTouch(currentFingerId);
+		Touch currentTouch = Array.Find(Input.touches, f => f.fingerId == currentFingerId);
 		if(currentTouch.phase == TouchPhase.Began || currentTouch.phase == TouchPhase.Moved || currentTouch.phase == TouchPhase.Stationary){
 			deltaPos = currentTouch.deltaPosition * sensitivity;
 		}else{

@@ -20,10 +20,8 @@ public class Statistics : MonoBehaviour {
 		
 		float KillFloat = PlayerPrefs.GetInt("Kill");
 		float DeathFloat = PlayerPrefs.GetInt("Death");
-		// A zero count is treated as one so the ratio never divides by zero, e.g. 5 kills and 0
-		// deaths shows 5.
-		if(KillFloat==0)
-			KillFloat = 1;
+		// A zero death count is treated as one so the ratio never divides by zero, e.g. 5 kills
+		// and 0 deaths shows 5.
 		if(DeathFloat==0)
 			DeathFloat= 1;
 			
@@ -35,8 +33,6 @@ public class Statistics : MonoBehaviour {
 		
 		float WinFloat = PlayerPrefs.GetInt("Win");
 		float LoseFloat = PlayerPrefs.GetInt("Lose");
-		if(WinFloat==0)
-			WinFloat = 1;
 		if(LoseFloat==0)
 			LoseFloat= 1;
 			

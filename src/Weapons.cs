@@ -524,7 +524,7 @@ public class Weapons : MonoBehaviour {
 						dashing													= true;
 						//ダッシュ中にする
 
-						if(ADS)
+						if(ADS && weaponsBase.GetComponent<DampingChild>().ADS)
 						StartCoroutine(DoADS());
 						//ADS中はADSをやめる
 					}
@@ -699,7 +699,7 @@ new Vector3(Random.Range(-recoil, recoil),
 
 		body	.AddForceAtPosition										(
 			direction	.normalized * 30	 * damage,
-			transform	.position	* 30	 * damage
+			transform	.position
 			);
 		//倒れた敵が気持ちよく吹き飛ぶアレ
 		//力・力を加える位置
@@ -847,10 +847,10 @@ new Vector3(Random.Range(-recoil, recoil),
 			rotate4FPS.sensitivity											= sensitivityDef;
 
 			if (debug) {
-				myTransform	.parent	.GetComponent<MouseLook>().sensitivityX	= sensitivityDef/15;
-				myTransform	.parent	.GetComponent<MouseLook>().sensitivityY	= sensitivityDef/15;
-				GetComponent<MouseLook>().sensitivityX							= sensitivityDef/15;
-				GetComponent<MouseLook>().sensitivityY							= sensitivityDef/15;
+				myTransform	.parent	.GetComponent<MouseLook>().sensitivityX	= sensitivityDef/17;
+				myTransform	.parent	.GetComponent<MouseLook>().sensitivityY	= sensitivityDef/17;
+				GetComponent<MouseLook>().sensitivityX							= sensitivityDef/17;
+				GetComponent<MouseLook>().sensitivityY							= sensitivityDef/17;
 				myTransform	.parent	.GetComponent<CharacterMotor>().movement.maxForwardSpeed		= ADSDefWalkSpeed;
 				myTransform	.parent	.GetComponent<CharacterMotor>().movement.maxSidewaysSpeed		= ADSDefWalkSpeed;
 				myTransform	.parent	.GetComponent<CharacterMotor>().movement.maxBackwardsSpeed		= ADSDefWalkSpeed;

@@ -11,6 +11,7 @@ public class Zombie : MonoBehaviour
 	private Transform myTransform;
 	private float distance;
 	public int moveSpeed = 3;
+	private int defMoveSpeed;
 	public int rotationSpeed = 3;
 	public int attackRange = 3;
 	public int chaseRange = 10;
@@ -20,6 +21,7 @@ public class Zombie : MonoBehaviour
 	public virtual void Awake()
 	{
 		myTransform = transform;
+		defMoveSpeed = moveSpeed;
 	}
 	
 	public virtual void Start()
@@ -59,7 +61,7 @@ public class Zombie : MonoBehaviour
 			if (distance < chaseRange)
 			{
 				animObj.animation.Blend(anims[2].name, 1f, 0.3f);
-				moveSpeed = UnityEngine.Random.Range(moveSpeed, moveSpeed + 1);
+				moveSpeed = UnityEngine.Random.Range(defMoveSpeed, defMoveSpeed + 1);
 				myTransform.position = myTransform.position + (myTransform.forward * moveSpeed) * Time.deltaTime;
 			}
 		}

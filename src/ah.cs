@@ -63,10 +63,12 @@ public class ah:
 					weaponsScr.lockOnDamage=0.8f;
 				}else{
 					weaponsScr.target=null;
+					targetObject=null;
 					reticleMarker.renderer.enabled=false;
 				}
 			}else{
 				weaponsScr.target=null;
+				targetObject=null;
 					reticleMarker.renderer.enabled=false;
 			}
 		}

@@ -96,6 +96,15 @@ public class MatchTests : Play {
 		Assert.Equal(12f, control.forwardSpeed);
 		Host.KeyUp("left shift"); Host.Step(1);
 		Assert.Equal(5f, control.forwardSpeed);
+		// Dash held while aiming leaves ADS once: the field of view comes back to 60 a step a frame.
+		var cam = Get<Camera>("Main Camera");
+		Hold("ADSButton", 1);
+		Wait(0.5f);
+		Host.TouchDown(1, Centre("DashButton")); Host.Step(3);
+		Assert.Equal(50f, cam.fieldOfView);
+		Wait(1);
+		Assert.Equal((60f, false), (cam.fieldOfView, Gunner.ADS));
+		Host.TouchUp(1); Host.Step(1);
 	}
 
 	[Fact] // Job 13: aiming beside an enemy within 40 units locks on; the marker moves and the shot turns to it at lock-on damage.
@@ -112,7 +121,10 @@ public class MatchTests : Play {
 
 	[Fact] // Job 14: a right-half drag turns, the joystick walks with bob and steps, the mouse and keys work in debug mode.
 	public void LookAndMove () {
+		string errors = "";
+		Host.LogError = e => errors += e;
 		Match();
+		Assert.DoesNotContain("FPSTouchPad", errors);
 		var body = Find("Player").transform;
 		Host.TouchDown(0, new Vector2(1000, 360)); Host.Step(1);
 		for (int i = 1; i <= 3; i++) { Host.TouchMove(0, new Vector2(1000 + 20 * i, 360)); Host.Step(1); }

@@ -20,6 +20,21 @@ public class OtherSceneTests : Play {
 		Assert.Contains("You Are Dead", Log);
 	}
 
+	[Fact] // Job 21: HP regrows once, at its rate, a pause after the latest hit, however many hits came before.
+	public void PlayerRegrowsAPauseAfterTheLatestHit () {
+		Host.LoadLevel(Scenes.Others);
+		foreach (var s in Object.FindObjectsOfType(typeof(Spawner))) ((Spawner)s).interval = 0;
+		Host.Step(2);
+		var player = Get<PlayerDamageReciever>("Player");
+		player.gameObject.SendMessage("ApplyDamage", 10f);
+		Wait(5);
+		player.gameObject.SendMessage("ApplyDamage", 10f);
+		Wait(6);
+		Assert.Equal(80, player.HP);
+		Wait(6);
+		Assert.InRange(player.HP, 83, 92);
+	}
+
 	[Fact] // Job 22: the gun soldiers close in and fire at the player: one by its tag, one at the nearest "EnemyPos".
 	public void GunSoldiersCloseInAndFire () {
 		Load(Scenes.Others);
@@ -61,6 +76,9 @@ public class OtherSceneTests : Play {
 		Assert.True(stop.magnitude < 3);
 		Wait(1);
 		Assert.Equal(stop, zombie.position);
+		Find("Player").transform.position = new Vector3(0, 0, 8);
+		Wait(1);
+		Assert.True((zombie.position - stop).magnitude > 1);
 	}
 
 	[Fact] // Job 24: Spawner copies every interval; KillTimer removes gunfire reports; ToAwakeTimer wakes its soldier and goes.
@@ -134,5 +152,12 @@ public class OtherSceneTests : Play {
 		Host.Step(1);
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Equal(new Vector2(150, 60), third);
+		// A finger put down first on the left is lifted while the right one stays and then moves.
+		Host.TouchDown(0, new Vector2(300, 360)); Host.TouchDown(1, new Vector2(1000, 360)); Host.Step(1);
+		Host.TouchUp(0); Host.Step(1);
+		Host.TouchMove(1, new Vector2(1010, 364)); Host.Step(1);
+		Assert.True(Get<RotateForFPS2>("Player").deltaPos.x > 0);
+		Assert.Equal(new Vector2(150, 60), Get<RotateForFPS3>("Player").deltaPos);
+		Host.TouchUp(1); Host.Step(1);
 	}
 }

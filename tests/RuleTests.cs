@@ -28,9 +28,9 @@ public class RuleTests : Play {
 		Assert.Contains("Box: YOUR TEAM LOST", Host.Drawn);
 	}
 
-	[Fact] // Statistics: K/D and W/L keep two decimals, rounded, and a zero count as one.
+	[Fact] // Statistics: K/D and W/L keep two decimals, rounded, and a zero death or loss count as one; zero kills or wins give 0.
 	public void RatiosRoundAndCountZeroAsOne () {
-		foreach (var (k, d, w, l, kd, wl) in new[] { (5, 0, 2, 3, "5", "0.67"), (0, 3, 0, 0, "0.33", "1") }) {
+		foreach (var (k, d, w, l, kd, wl) in new[] { (5, 0, 2, 3, "5", "0.67"), (0, 3, 0, 0, "0", "0") }) {
 			PlayerPrefs.SetInt("Kill", k); PlayerPrefs.SetInt("Death", d); PlayerPrefs.SetInt("Win", w); PlayerPrefs.SetInt("Lose", l);
 			Menu();
 			Assert.Equal((kd, wl), (Get<TextMesh>("K/D").text, Get<TextMesh>("W/L").text));

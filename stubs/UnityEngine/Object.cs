@@ -70,6 +70,7 @@ public class MonoBehaviour : Behaviour {
 	internal bool awoken, started;
 
 	public Coroutine StartCoroutine (IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
+	public void StopAllCoroutines () { Runtime.StopCoroutines(this); }
 	public void InvokeRepeating (string methodName, float time, float repeatRate) {
 		Runtime.AddInvoke(this, methodName, time, repeatRate);
 	}

@@ -255,6 +255,9 @@ internal static class Runtime {
 		if (!r.done) routines.Add(r);
 		return new Coroutine();
 	}
+	internal static void StopCoroutines (MonoBehaviour owner) {
+		foreach (var r in routines) if (r.owner == owner) r.done = true;
+	}
 	static void Advance (Routine r) {
 		try {
 			if (!r.body.MoveNext()) { r.done = true; return; }
