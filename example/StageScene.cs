@@ -142,7 +142,7 @@ public static class StageScene {
 		cam.AddComponent<Camera>().fieldOfView = 60;
 
 		var aim = Make.Obj("AimAssist", cam.transform, default, null, 9);
-		var assist = aim.AddComponent<ah>();
+		var assist = aim.AddComponent<AimAssist>();
 		assist.tagetMarker = Make.Obj("TargetMarker", aim.transform, new Vector3(0, 0, 1)).transform;
 		var reticleMarker = Make.Obj("ReticleMarker", aim.transform, new Vector3(0, 0, 1));
 		reticleMarker.AddComponent<Renderer>().enabled = false;

@@ -1,6 +1,6 @@
 using UnityEngine;
 [System.Serializable]
-public class ah:
+public class AimAssist:
 	MonoBehaviour{
 		float range=40;
 		public Camera orthographicCamera;
