@@ -31,7 +31,7 @@ public class FPSTouchPad : MonoBehaviour {
 	
 	GUITexture gui;								// Joystick graphic
 	Rect defaultRect;							// Default position / extents of the joystick graphic
-	Boundary2 guiBoundary2 = new Boundary2();			// Boundary for joystick graphic
+	Boundary guiBoundary = new Boundary();			// Boundary for joystick graphic
 	Vector2 guiTouchOffset;						// Offset to apply to touch input
 	Vector2 guiCenter;							// Center of joystick
 	
@@ -75,10 +75,10 @@ public class FPSTouchPad : MonoBehaviour {
 			guiCenter.x = defaultRect.x + guiTouchOffset.x;
 			guiCenter.y = defaultRect.y + guiTouchOffset.y;
 						
-			guiBoundary2.min.x = defaultRect.x - guiTouchOffset.x;		// Determine the bounds on the joystick graphic
-			guiBoundary2.max.x = defaultRect.x + guiTouchOffset.x;
-			guiBoundary2.min.y = defaultRect.y - guiTouchOffset.y;
-			guiBoundary2.max.y = defaultRect.y + guiTouchOffset.y;
+			guiBoundary.min.x = defaultRect.x - guiTouchOffset.x;		// Determine the bounds on the joystick graphic
+			guiBoundary.max.x = defaultRect.x + guiTouchOffset.x;
+			guiBoundary.min.y = defaultRect.y - guiTouchOffset.y;
+			guiBoundary.max.y = defaultRect.y + guiTouchOffset.y;
 		}	
 	}
 	
@@ -189,10 +189,10 @@ public class FPSTouchPad : MonoBehaviour {
 						}
 					}else{
 						Rect inset = gui.pixelInset;
-						inset.x = Mathf.Clamp(offset.x, guiBoundary2.min.x, guiBoundary2.max.x );	// Adjust the gui pixel inset to reposition it to the touch location within the boundaries
+						inset.x = Mathf.Clamp(offset.x, guiBoundary.min.x, guiBoundary.max.x );	// Adjust the gui pixel inset to reposition it to the touch location within the boundaries
 						gui.pixelInset = inset;
 						inset = gui.pixelInset;
-						inset.y = Mathf.Clamp(offset.y, guiBoundary2.min.y, guiBoundary2.max.y );
+						inset.y = Mathf.Clamp(offset.y, guiBoundary.min.y, guiBoundary.max.y );
 						gui.pixelInset = inset;
 					}
 			
@@ -225,14 +225,4 @@ public class FPSTouchPad : MonoBehaviour {
 			if ( normalize )
 				position.y = Mathf.Sign( position.y ) * ( absJoy2 - deadZone.y ) / ( 1 - deadZone.y );
 	}
-}
-
-// A small class to contain the boundaries for the joystick graphic movement
-[Serializable]
-public class Boundary2 {
-	/// <summary>
-	/// Pixel limits for the inset's lower-left corner, set in Start only in joystick mode.
-	/// </summary>
-	public Vector2	min = Vector2.zero;
-	public Vector2	max = Vector2.zero;
 }
