@@ -172,7 +172,7 @@ public class FPSTouchPad : MonoBehaviour {
 					if ( touch.tapCount > tapCount )
 						tapCount = touch.tapCount;
 	        	   	if(touchPad) {
-			           	if(WeaponRack.aimSoothing){
+			           	if(WeaponRack.aimSmoothing){
 				            // With smoothing on, the output uses the multiplier from before this
 				            // frame's growth, and a still frame resets it to 1. With sensitivity
 				            // 15 and a delta of (2, 0), sensi grows by 30 * 0.029411765, about

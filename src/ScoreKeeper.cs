@@ -239,7 +239,7 @@ public class ScoreKeeper : MonoBehaviour
 		if (!gameEnded)
 		{
 			PlayerPrefs.SetFloat("SquadStrike.AdjustSensi", WeaponRack.adjustSensi);
-			if (WeaponRack.aimSoothing == true)
+			if (WeaponRack.aimSmoothing == true)
 			PlayerPrefs.SetInt("SquadStrike.AimSoothing", 1);
 			else
 			PlayerPrefs.SetInt("SquadStrike.AimSoothing", 0);
@@ -436,7 +436,7 @@ public class ScoreKeeper : MonoBehaviour
 					Time.timeScale = 1;
 					
 					PlayerPrefs.SetFloat("SquadStrike.AdjustSensi", WeaponRack.adjustSensi);
-					if (WeaponRack.aimSoothing == true)
+					if (WeaponRack.aimSmoothing == true)
 					PlayerPrefs.SetInt("SquadStrike.AimSoothing", 1);
 					else
 					PlayerPrefs.SetInt("SquadStrike.AimSoothing", 0);
@@ -447,7 +447,7 @@ public class ScoreKeeper : MonoBehaviour
 				
 				GUI.skin.label.fontSize = (int)(Screen.width*0.04f);
 				GUI.skin.toggle.fontSize = (int)(Screen.width*0.04f);
-				WeaponRack.aimSoothing = GUILayout.Toggle(WeaponRack.aimSoothing,"Aim Smoothing : "+WeaponRack.aimSoothing, GUILayout.Height(height/12));
+				WeaponRack.aimSmoothing = GUILayout.Toggle(WeaponRack.aimSmoothing,"Aim Smoothing : "+WeaponRack.aimSmoothing, GUILayout.Height(height/12));
 				GUILayout.Label("Aim Sensitivity");
 				WeaponRack.adjustSensi = GUILayout.HorizontalSlider(WeaponRack.adjustSensi, 0,2, GUILayout.Height(height/12));
 			GUILayout.EndArea();

@@ -22,7 +22,7 @@ public class WeaponRack : MonoBehaviour {
     public static float adjustSensi = 1;
 
     [System.NonSerialized]
-    public static bool aimSoothing = true;
+    public static bool aimSmoothing = true;
 
 	public virtual void Awake (){
 
@@ -30,9 +30,9 @@ public class WeaponRack : MonoBehaviour {
 		DontDestroyOnLoad(transform.gameObject);
 		
 		if(PlayerPrefs.GetInt("SquadStrike.AimSoothing")==1)
-			aimSoothing = true;
+			aimSmoothing = true;
 		else
-			aimSoothing = false;
+			aimSmoothing = false;
 			
 		// When the saved sensitivity is zero or was never stored, sensitivity falls back to 1 and
 		// smoothing is forced on, overriding the stored flag.
@@ -41,7 +41,7 @@ public class WeaponRack : MonoBehaviour {
 		else{
 
 			adjustSensi = 1;
-			aimSoothing = true;
+			aimSmoothing = true;
 		}
 	}
 	

@@ -251,8 +251,8 @@ public class MatchTests : Play {
 		Assert.Equal(1, Time.timeScale);
 		Host.Step(1);
 		Assert.DoesNotContain("Box: -- Pause --", Host.Drawn);
-		WeaponRack.adjustSensi = 1; WeaponRack.aimSoothing = true;
+		WeaponRack.adjustSensi = 1; WeaponRack.aimSmoothing = true;
 		Menu();
-		Assert.Equal((1.5f, false), (WeaponRack.adjustSensi, WeaponRack.aimSoothing));
+		Assert.Equal((1.5f, false), (WeaponRack.adjustSensi, WeaponRack.aimSmoothing));
 	}
 }

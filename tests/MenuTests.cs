@@ -92,7 +92,7 @@ public class MenuTests : Play {
 		Menu();
 		Assert.Contains("AdBannerObserver: ad banner stand-in started", Log);
 		Assert.Equal(new Rect(0, 0, 1280, 800), Host.ScreenRect(Get<GUITexture>("Background")));
-		Assert.Equal((1.5f, false), (WeaponRack.adjustSensi, WeaponRack.aimSoothing));
+		Assert.Equal((1.5f, false), (WeaponRack.adjustSensi, WeaponRack.aimSmoothing));
 		Load(Scenes.Stages[0]);
 		Assert.Single(Object.FindObjectsOfType(typeof(WeaponRack)));
 	}

@@ -32,7 +32,7 @@ public abstract class Play : IDisposable {
 		Host.Step(1);
 		Time.timeScale = 1;
 		WeaponRack.priWep = 1; WeaponRack.secWep = 6; WeaponRack.terWep = 7;
-		WeaponRack.adjustSensi = 1; WeaponRack.aimSoothing = true;
+		WeaponRack.adjustSensi = 1; WeaponRack.aimSmoothing = true;
 		Host.Seed(1);
 	}
 	public void Dispose () { File.Delete(prefs); }

@@ -61,9 +61,9 @@ public class RuleTests : Play {
 		foreach (var (sensi, smooth, expected) in new[] { (0.7f, 1, (0.7f, true)), (0f, 0, (1f, true)) }) {
 			PlayerPrefs.SetFloat("SquadStrike.AdjustSensi", sensi);
 			PlayerPrefs.SetInt("SquadStrike.AimSoothing", smooth);
-			WeaponRack.adjustSensi = 2; WeaponRack.aimSoothing = !expected.Item2;
+			WeaponRack.adjustSensi = 2; WeaponRack.aimSmoothing = !expected.Item2;
 			Menu();
-			Assert.Equal(expected, (WeaponRack.adjustSensi, WeaponRack.aimSoothing));
+			Assert.Equal(expected, (WeaponRack.adjustSensi, WeaponRack.aimSmoothing));
 		}
 	}
 
@@ -74,9 +74,9 @@ public class RuleTests : Play {
 		float x = 1000;
 		float Drag (float dx) { x += dx; Host.TouchMove(0, new Vector2(x, 360)); Host.Step(1); return pad.position.x; }
 		Host.TouchDown(0, new Vector2(x, 360)); Host.Step(1);
-		WeaponRack.aimSoothing = false; WeaponRack.adjustSensi = 0.5f;
+		WeaponRack.aimSmoothing = false; WeaponRack.adjustSensi = 0.5f;
 		Assert.Equal(30, Drag(4), 3);
-		WeaponRack.aimSoothing = true;
+		WeaponRack.aimSmoothing = true;
 		Host.Step(1);
 		Assert.Equal(0, pad.position.x);
 		Assert.Equal(2, Drag(4), 3);
