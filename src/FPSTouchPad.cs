@@ -161,10 +161,9 @@ public class FPSTouchPad : MonoBehaviour {
 						tapTimeWindow = tapTimeDelta;
 					}
 					
-					// Every other Joystick receives this finger id through LatchedFinger. The
-					// Object casts let a Joystick be compared with this instance.
+					// Every other Joystick receives this finger id through LatchedFinger.
 					foreach (Joystick j in joysticks) //notify other joystick if finger is latched with this one
-						if ((UnityEngine.Object)j != (UnityEngine.Object)this)
+						if (j != this)
 							j.LatchedFinger(touch.fingerId);
 				}
 			

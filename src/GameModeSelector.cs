@@ -36,7 +36,6 @@ public class GameModeSelector : MonoBehaviour {
      GUI.skin.label.fontSize = (int)(Screen.width * .05f);
 	 GUI.skin.button.fontSize = (int)(Screen.width * .05f);
    
-     int w = Screen.width;
      int h = Screen.height;
      GUI.Box(new Rect(Screen.width/2 - width/2,Screen.height/2 - height/2, width, height),"-- Game Mode --");
      GUILayout.BeginArea(new Rect(Screen.width/2 - width/2 + wP, Screen.height/2 - height/2 + hP*1.5f, width - wP*2, height - hP));

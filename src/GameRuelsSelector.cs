@@ -17,7 +17,6 @@ public class GameRuelsSelector : MonoBehaviour {
      GUI.skin.label.fontSize = (int)(Screen.width * .05f);
 	 GUI.skin.button.fontSize = (int)(Screen.width * .05f);
    
-     int w = Screen.width;
      int h = Screen.height;
      GUI.Box(new Rect(Screen.width/2 - width/2,Screen.height/2 - height/2, width, height),"-- Game Ruels --");
      // Uses the same centered 95% panel as the mode menu. Each of the three rows holds two buttons

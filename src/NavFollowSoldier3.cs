@@ -85,11 +85,9 @@ public class NavFollowSoldier3 : MonoBehaviour
 		myTransform = transform;
 		encounterReport = myTransform.position;
 		StartCoroutine(footSound());
-		Vector3 stackChecker = new Vector3();
 		while (true)
 		{
 			SearchTarget();
-			stackChecker = myTransform.position;
 			yield return new WaitForSeconds(searchInterval);
 		}
 	}
@@ -134,19 +132,16 @@ public class NavFollowSoldier3 : MonoBehaviour
 					firstFire = false;
 				}
 				spine.transform.rotation = Quaternion.Slerp(spine.transform.rotation, Quaternion.LookRotation(target.position - spine.transform.position), 5 * Time.deltaTime);
-				float tempRot = Mathf.Lerp(recoilTrans.localEulerAngles.x, 0, Time.deltaTime * 3);
 				Vector3 recoilAngles = recoilTrans.localEulerAngles;
-				recoilAngles.x = tempRot;
+				recoilAngles.x = Mathf.Lerp(recoilTrans.localEulerAngles.x, 0, Time.deltaTime * 3);
 				recoilTrans.localEulerAngles = recoilAngles;
 				if (Time.time > nextFire)
 				{
 					nextFire = Time.time + fireRate;
-					Vector3 muzzleOrigin;
-					muzzleOrigin = muzzle.transform.localEulerAngles;
+					Vector3 muzzleOrigin = muzzle.transform.localEulerAngles;
 					muzzle.transform.localEulerAngles = muzzle.transform.localEulerAngles + new Vector3(UnityEngine.Random.Range(-recoil, recoil), UnityEngine.Random.Range(-recoil, recoil), UnityEngine.Random.Range(-recoil, recoil));
-					tempRot = Mathf.Lerp(recoilTrans.localEulerAngles.x, recoilTrans.localEulerAngles.x + (recoil * 3), Time.deltaTime * 60);
 					Vector3 kickAngles = recoilTrans.localEulerAngles;
-					kickAngles.x = tempRot;
+					kickAngles.x = Mathf.Lerp(recoilTrans.localEulerAngles.x, recoilTrans.localEulerAngles.x + (recoil * 3), Time.deltaTime * 60);
 					recoilTrans.localEulerAngles = kickAngles;
 					audio.Play();
 					StartCoroutine(MuzzleFlash());
@@ -155,8 +150,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 					{
 						float dmgTemp = attackDamage * dmgList[UnityEngine.Random.Range(0, dmgList.Length)];
 						print(dmgTemp);
-						float[] toDamage;
-						toDamage = new float[]
+						float[] toDamage = new float[]
 						{
 							dmgTemp,
 							soldierIndex
@@ -389,8 +383,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 	{
 		yield return new WaitForSeconds(searchInterval);
 		yield return null;
-		float timer;
-		timer = 0;
+		float timer = 0;
 		while (!canFire && timer < 2)
 		{
 			target = lastFoundTarget;
@@ -402,9 +395,8 @@ public class NavFollowSoldier3 : MonoBehaviour
 	
 	public virtual IEnumerator MuzzleFlash()
 	{
-		float tempNum = UnityEngine.Random.Range(0f, 360f);
 		Vector3 flashAngles = muzzleFlashObj.transform.localEulerAngles;
-		flashAngles.z = tempNum;
+		flashAngles.z = UnityEngine.Random.Range(0f, 360f);
 		muzzleFlashObj.transform.localEulerAngles = flashAngles;
 		muzzleFlashObj.active = true;
 		yield return new WaitForSeconds(muzzleFlashLength);

@@ -41,7 +41,6 @@ public class PlayerDamageReceiver : MonoBehaviour
 	}
 	
 	public virtual IEnumerator Start (){
-		int width = Screen.width;
 		int height = Screen.height;
 		HPText.fontSize = (height/9);
 		HPText.pixelOffset = new Vector2((height/30 + height/10 + height/30), height - height/40);
@@ -72,7 +71,7 @@ public class PlayerDamageReceiver : MonoBehaviour
 			rechargeHPSec = defRechargeHPSec;
 			
 			SetHPText();
-			audio.PlayOneShot(damageFX, (float)1);
+			audio.PlayOneShot(damageFX, 1);
 		
 			if(HP < 0){
 				StartCoroutine(Destroy((int)dmgIndex[1]));

@@ -36,9 +36,8 @@ public class PlayerDamageReciever : MonoBehaviour
 		while (alpha < toAlpha - 0.01f)
 		{
 			alpha = Mathf.Lerp(alpha, toAlpha, Time.deltaTime * 50);
-			float tempNum = alpha;
 			Color bloodColor = bloodTex.color;
-			bloodColor.a = tempNum;
+			bloodColor.a = alpha;
 			bloodTex.color = bloodColor;
 			yield return null;
 		}
@@ -53,18 +52,16 @@ public class PlayerDamageReciever : MonoBehaviour
 					HP = defHP;
 				}
 				alpha = Mathf.Lerp(alpha, (defHP - HP) / defHP, Time.deltaTime);
-				float tempNum1 = alpha;
 				Color rechargeColor = bloodTex.color;
-				rechargeColor.a = tempNum1;
+				rechargeColor.a = alpha;
 				bloodTex.color = rechargeColor;
 				yield return null;
 			}
 			while (alpha != 0)
 			{
 				alpha = Mathf.Lerp(alpha, 0, Time.deltaTime);
-				float tempNum2 = alpha;
 				Color fadeColor = bloodTex.color;
-				fadeColor.a = tempNum2;
+				fadeColor.a = alpha;
 				bloodTex.color = fadeColor;
 				yield return null;
 			}

@@ -264,8 +264,7 @@ public class StartMenu:
 			Transform parTra=transform.parent.transform;
 			for(float i=0;i<5.1761255f;i+=Time.deltaTime*2.5880628f){
 				parTra.position=new Vector3(Mathf.Lerp(parTra.position.x,4.846951f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.y,1.588871f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.z,-8.724937f,Time.deltaTime*2.5880628f));
-				float f=0;
-				f=Mathf.LerpAngle(parTra.eulerAngles.x,345.1159f,Time.deltaTime*2.5880628f);
+				float f=Mathf.LerpAngle(parTra.eulerAngles.x,345.1159f,Time.deltaTime*2.5880628f);
 				parTra.eulerAngles=new Vector3(f,parTra.eulerAngles.y,parTra.eulerAngles.z);
 				yield return null;
 			}
@@ -277,8 +276,7 @@ public class StartMenu:
 			Transform parTra=transform.parent.transform;
 			for(float i=0;i<5.1761255f;i+=Time.deltaTime*2.5880628f){
 				parTra.position=new Vector3(Mathf.Lerp(parTra.position.x,-0.3291744f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.y,1.380318f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.z,-9.325521f,Time.deltaTime*2.5880628f));
-				float f=0;
-				f=Mathf.LerpAngle(parTra.eulerAngles.x,0,Time.deltaTime*2.5880628f);
+				float f=Mathf.LerpAngle(parTra.eulerAngles.x,0,Time.deltaTime*2.5880628f);
 				parTra.eulerAngles=new Vector3(f,parTra.eulerAngles.y,parTra.eulerAngles.z);
 				yield return null;
 			}
