@@ -590,21 +590,18 @@ new Vector3(Random.Range(-recoil, recoil),
 				//レイが当たった場所をworldPositionで取得
 
 
-				float	h			= Vector3.Distance(myTransform.position, hitPoint);
+				float	distance	= Vector3.Distance(myTransform.position, hitPoint);
 				//カメラから命中点までの距離
 
 				if(hit.transform.gameObject.tag == "Enemy")	{
 //レイで敵に当たったならば
 
-					if(range > h)	{//攻撃を与えることができる距離よりカメラとの距離が近い場合
-							damage												*= (range-h/2)/range;
+					if(range > distance)	{//攻撃を与えることができる距離よりカメラとの距離が近い場合
+							damage												*= (range-distance/2)/range;
 //**********被攻撃スクリプトの呼び出し**********
-							float	Enemy		= damage * lockOnDamage;
-							float	Enemy2		= 0;
+							float[]	dmgIndex	= new float[] {damage * lockOnDamage, 0};
 
-							float[]	parts		= new float[] {Enemy , Enemy2};
-
-							hit.transform.gameObject.SendMessage("ApplyDamage", parts, SendMessageOptions.DontRequireReceiver);
+							hit.transform.gameObject.SendMessage("ApplyDamage", dmgIndex, SendMessageOptions.DontRequireReceiver);
 							//数値を投げ渡す
 
 
@@ -629,12 +626,9 @@ new Vector3(Random.Range(-recoil, recoil),
 							damage												*= 0;
 						}
 //**********被攻撃スクリプトの呼び出し**********
-						float	Enemy3		= damage * lockOnDamage;
-						float	Enemy4		= 0;
+						float[]	dmgIndex	= new float[] {damage * lockOnDamage, 0};
 
-						float[]	parts2		= new float[] {Enemy3 , Enemy4};
-
-						hit.transform.gameObject.SendMessage("ApplyDamage", parts2, SendMessageOptions.DontRequireReceiver);
+						hit.transform.gameObject.SendMessage("ApplyDamage", dmgIndex, SendMessageOptions.DontRequireReceiver);
 						//数値を投げ渡す
 
 
@@ -707,7 +701,6 @@ new Vector3(Random.Range(-recoil, recoil),
 
 
 	public IEnumerator	DoADS()	{//ADS機能用
-		bool	rotateTime	= true;
 		float time	= 0;
 
 
@@ -791,7 +784,7 @@ new Vector3(Random.Range(-recoil, recoil),
 			weaponsBase.GetComponent<DampingChild>().ADS	= false;
 
 
-			if(dashing != rotateTime){
+			if(!dashing){
 				while (weaponsBase.transform.localPosition != Vector3.zero)	{
 					Vector3	basePos									= weaponsBase.transform.localPosition;
 					basePos.x										+=
