@@ -64,12 +64,12 @@ public class NavFollow : MonoBehaviour {
 		// remaining 70%, giving one strike per clip length. The ray starts localScale.y above the
 		// origin and hits only layer 9.
 		yield return new WaitForSeconds (animation["attack"].length * 0.3f);
-		RaycastHit hit0 = new RaycastHit();
+		RaycastHit hit = new RaycastHit();
 		Vector3 pos = transform.position;
 		pos.y += transform.localScale.y;
-		if (Physics.Raycast(pos, transform.forward , out hit0, attackRange , layerMask)) {
-			hit0.transform.gameObject.SendMessage("ApplyDamage",attackDamage,SendMessageOptions.DontRequireReceiver);
-			Debug.DrawLine (pos, hit0.point + hit0.normal, Color.green, 2);
+		if (Physics.Raycast(pos, transform.forward , out hit, attackRange , layerMask)) {
+			hit.transform.gameObject.SendMessage("ApplyDamage",attackDamage,SendMessageOptions.DontRequireReceiver);
+			Debug.DrawLine (pos, hit.point + hit.normal, Color.green, 2);
 			print("Attacked");
 		}
 		yield return new WaitForSeconds (animation["attack"].length * 0.7f);

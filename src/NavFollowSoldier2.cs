@@ -106,15 +106,15 @@ public class NavFollowSoldier2 : MonoBehaviour
 			return;
 		}
 		navMeshAgent.SetDestination(target.position);
-		RaycastHit hit2;
-		if(!Physics.Linecast(muzzle.transform.position , target.position , out hit2 , mask) && Vector3.Distance(myTransform.position , target.position) < attackRange)
+		RaycastHit hit;
+		if(!Physics.Linecast(muzzle.transform.position , target.position , out hit , mask) && Vector3.Distance(myTransform.position , target.position) < attackRange)
 		{
 			canFire = true;
 			navMeshAgent.speed=0;
 			navMeshAgent.stoppingDistance=stoppingDist;
-			Debug.DrawLine(muzzle.transform.position , hit2.point , Color.green);
+			Debug.DrawLine(muzzle.transform.position , hit.point , Color.green);
 		}else{
-			Debug.DrawLine(muzzle.transform.position , hit2.point , Color.red);
+			Debug.DrawLine(muzzle.transform.position , hit.point , Color.red);
 			canFire = false;
 			navMeshAgent.stoppingDistance=0;
 			navMeshAgent.speed=moveSpeed;

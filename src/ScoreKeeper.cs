@@ -109,19 +109,19 @@ public class ScoreKeeper : MonoBehaviour
 	{
 		foreach(Touch touch in Input.touches)
 		{
-			bool hit1 = scoreBoardButton.HitTest(touch.position);
-			bool hitP = pauseButton.HitTest(touch.position);
+			bool hitScoreBoard = scoreBoardButton.HitTest(touch.position);
+			bool hitPause = pauseButton.HitTest(touch.position);
 			
 			if (touch.phase == TouchPhase.Began)
 			{
-				if (hit1) beganHit1 = true; else beganHit1 = false;
-				if (hitP) Pause();
+				if (hitScoreBoard) beganHit1 = true; else beganHit1 = false;
+				if (hitPause) Pause();
 			}
 			
 			if (beganHit1 || hitting1)
 			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
-				if (hit1) hitting1 = true;
+				if (hitScoreBoard) hitting1 = true;
 			}
 			else hitting1 = false;
 		}
@@ -392,11 +392,11 @@ public class ScoreKeeper : MonoBehaviour
 			{
 				if (!hardcore)
 				{
-					var winz = PlayerPrefs.GetInt("Win");
-					var losez = PlayerPrefs.GetInt("Lose");
+					var wins = PlayerPrefs.GetInt("Win");
+					var losses = PlayerPrefs.GetInt("Lose");
 			
-					if (ATeamPoints > BTeamPoints) PlayerPrefs.SetInt("Win", winz+1);
-					if (ATeamPoints < BTeamPoints) PlayerPrefs.SetInt("Lose", losez+1);
+					if (ATeamPoints > BTeamPoints) PlayerPrefs.SetInt("Win", wins+1);
+					if (ATeamPoints < BTeamPoints) PlayerPrefs.SetInt("Lose", losses+1);
 				
 					var k = PlayerPrefs.GetInt("Kill");
 					var d = PlayerPrefs.GetInt("Death");

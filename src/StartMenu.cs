@@ -56,11 +56,11 @@ public class StartMenu:
 					RaycastHit hit=new RaycastHit();
 					Ray ray=camera.ScreenPointToRay(Input.touches[0].position);
 					if(Physics.Raycast(ray,out hit)){
-						if(hit.transform.name==TDMButton.transform.name){
+						if(hit.transform.name==TDMButton.name){
 							hitTDM=true;
-						}else if(hit.transform.name==DMButton.transform.name){
+						}else if(hit.transform.name==DMButton.name){
 							hitDM=true;
-						}else if(hit.transform.name==StaButton.transform.name){
+						}else if(hit.transform.name==StaButton.name){
 							hitSta=true;
 						}else if(hit.transform.name=="BackButton"&&moving==false){
 							StartCoroutine(MoveToMain());
@@ -76,11 +76,11 @@ public class StartMenu:
 					RaycastHit hit=new RaycastHit();
 					Ray ray=camera.ScreenPointToRay(Input.touches[0].position);
 					if(Physics.Raycast(ray,out hit)){
-						if(hitTDM&&hit.transform.name==TDMButton.transform.name){
+						if(hitTDM&&hit.transform.name==TDMButton.name){
 							GUIState="StageSelect";
-						}else if(hitDM&&hit.transform.name==DMButton.transform.name){
+						}else if(hitDM&&hit.transform.name==DMButton.name){
 							GUIState="WeaponSelect";
-						}else if(hitSta&&hit.transform.name==StaButton.transform.name&&moving==false){
+						}else if(hitSta&&hit.transform.name==StaButton.name&&moving==false){
 							StartCoroutine(MoveToStatistics());
 						}
 					}
@@ -91,25 +91,25 @@ public class StartMenu:
 				hitSta=false;
 			}
 			if(hitTDM){
-				float z=Mathf.Lerp(TDMButton.localPosition.y,TDMButtonFloatY,Time.deltaTime*14);
-				TDMButton.localPosition=new Vector3(TDMButton.localPosition.x,z,TDMButton.localPosition.z);
+				float y=Mathf.Lerp(TDMButton.localPosition.y,TDMButtonFloatY,Time.deltaTime*14);
+				TDMButton.localPosition=new Vector3(TDMButton.localPosition.x,y,TDMButton.localPosition.z);
 			}else{
-				float z=Mathf.Lerp(TDMButton.localPosition.y,TDMButtonDefY,Time.deltaTime*14);
-				TDMButton.localPosition=new Vector3(TDMButton.localPosition.x,z,TDMButton.localPosition.z);
+				float y=Mathf.Lerp(TDMButton.localPosition.y,TDMButtonDefY,Time.deltaTime*14);
+				TDMButton.localPosition=new Vector3(TDMButton.localPosition.x,y,TDMButton.localPosition.z);
 			}
 			if(hitDM){
-				float z=Mathf.Lerp(DMButton.localPosition.y,DMButtonFloatY,Time.deltaTime*14);
-				DMButton.localPosition=new Vector3(DMButton.localPosition.x,z,DMButton.localPosition.z);
+				float y=Mathf.Lerp(DMButton.localPosition.y,DMButtonFloatY,Time.deltaTime*14);
+				DMButton.localPosition=new Vector3(DMButton.localPosition.x,y,DMButton.localPosition.z);
 			}else{
-				float z=Mathf.Lerp(DMButton.localPosition.y,DMButtonDefY,Time.deltaTime*14);
-				DMButton.localPosition=new Vector3(DMButton.localPosition.x,z,DMButton.localPosition.z);
+				float y=Mathf.Lerp(DMButton.localPosition.y,DMButtonDefY,Time.deltaTime*14);
+				DMButton.localPosition=new Vector3(DMButton.localPosition.x,y,DMButton.localPosition.z);
 			}
 			if(hitSta){
-				float z=Mathf.Lerp(StaButton.localPosition.y,StaButtonFloatY,Time.deltaTime*14);
-				StaButton.localPosition=new Vector3(StaButton.localPosition.x,z,StaButton.localPosition.z);
+				float y=Mathf.Lerp(StaButton.localPosition.y,StaButtonFloatY,Time.deltaTime*14);
+				StaButton.localPosition=new Vector3(StaButton.localPosition.x,y,StaButton.localPosition.z);
 			}else{
-				float z=Mathf.Lerp(StaButton.localPosition.y,StaButtonDefY,Time.deltaTime*14);
-				StaButton.localPosition=new Vector3(StaButton.localPosition.x,z,StaButton.localPosition.z);
+				float y=Mathf.Lerp(StaButton.localPosition.y,StaButtonDefY,Time.deltaTime*14);
+				StaButton.localPosition=new Vector3(StaButton.localPosition.x,y,StaButton.localPosition.z);
 			}
 		}
 		public virtual void OnGUI(){
@@ -123,8 +123,8 @@ public class StartMenu:
 			GUI.skin.label.fontSize=(int)(Screen.width*0.05f);
 			int screenWidth=Screen.width;
 			int screenHeight=Screen.height;
-			float xxx=areaWidth-screenWidth/3;
-			float yyy=(areaWidth-screenWidth/3)*0.625f;
+			float previewWidth=areaWidth-screenWidth/3;
+			float previewHeight=(areaWidth-screenWidth/3)*0.625f;
 			if(timesPlayed<3){
 				GUIState="UpdateNotice";
 				GUI.skin.button.fontSize=(int)(Screen.width*0.06f);
@@ -162,7 +162,7 @@ public class StartMenu:
 					GUIState="None";
 				}
 				GUILayout.EndArea();
-				GUI.DrawTexture(new Rect(screenWidth*0.635f-xxx/2,screenHeight/2-yyy/2,xxx,xxx*0.625f),stageTexs[nowStage]);
+				GUI.DrawTexture(new Rect(screenWidth*0.635f-previewWidth/2,screenHeight/2-previewHeight/2,previewWidth,previewWidth*0.625f),stageTexs[nowStage]);
 			}if(GUIState=="WeaponSelect"){
 				GUI.Box(new Rect(Screen.width/2-areaWidth/2,Screen.height/2-areaHeight/2,areaWidth,areaHeight),"-- Select Weapon --");
 				GUILayout.BeginArea(new Rect(Screen.width/2-areaWidth/2+areaWOffset/2,Screen.height/2-areaHeight/2+areaHOffset,areaWidth-areaWOffset,areaHeight-areaHOffset));
@@ -254,14 +254,14 @@ public class StartMenu:
 				GUILayout.EndVertical();
 				GUILayout.EndArea();
 				if(wepLocked==false)
-					GUI.DrawTexture(new Rect(screenWidth*0.635f-xxx/2.8f,screenHeight/2-yyy/2,xxx*0.9f,xxx*0.9f*0.625f),wepTexs[nowWep]);
+					GUI.DrawTexture(new Rect(screenWidth*0.635f-previewWidth/2.8f,screenHeight/2-previewHeight/2,previewWidth*0.9f,previewWidth*0.9f*0.625f),wepTexs[nowWep]);
 				else
-					GUI.DrawTexture(new Rect(screenWidth*0.635f-xxx/2.8f,screenHeight/2-yyy/2,xxx*0.9f,xxx*0.9f*0.625f),wepLockedTexs[nowWep]);
+					GUI.DrawTexture(new Rect(screenWidth*0.635f-previewWidth/2.8f,screenHeight/2-previewHeight/2,previewWidth*0.9f,previewWidth*0.9f*0.625f),wepLockedTexs[nowWep]);
 			}
 		}
 		public virtual IEnumerator MoveToStatistics(){
 			moving=true;
-			Transform parTra=transform.parent.transform;
+			Transform parTra=transform.parent;
 			for(float i=0;i<5.1761255f;i+=Time.deltaTime*2.5880628f){
 				parTra.position=new Vector3(Mathf.Lerp(parTra.position.x,4.846951f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.y,1.588871f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.z,-8.724937f,Time.deltaTime*2.5880628f));
 				float f=Mathf.LerpAngle(parTra.eulerAngles.x,345.1159f,Time.deltaTime*2.5880628f);
@@ -273,7 +273,7 @@ public class StartMenu:
 		}
 		public virtual IEnumerator MoveToMain(){
 			moving=true;
-			Transform parTra=transform.parent.transform;
+			Transform parTra=transform.parent;
 			for(float i=0;i<5.1761255f;i+=Time.deltaTime*2.5880628f){
 				parTra.position=new Vector3(Mathf.Lerp(parTra.position.x,-0.3291744f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.y,1.380318f,Time.deltaTime*2.5880628f),Mathf.Lerp(parTra.position.z,-9.325521f,Time.deltaTime*2.5880628f));
 				float f=Mathf.LerpAngle(parTra.eulerAngles.x,0,Time.deltaTime*2.5880628f);

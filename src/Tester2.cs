@@ -24,15 +24,15 @@ public class Tester2 : MonoBehaviour {
 		// OnGUI can run several times per frame, so the pad offset is added once per call rather
 		// than once per frame.
 		float yRotation = transform.localEulerAngles.y + FPSTouchPadScr.position.x;
-		Vector3 eyeVectorVar = transform.localEulerAngles;
-		eyeVectorVar.y = yRotation;
-		transform.localEulerAngles = eyeVectorVar;
+		Vector3 yawAngles = transform.localEulerAngles;
+		yawAngles.y = yRotation;
+		transform.localEulerAngles = yawAngles;
 		
 		// The angles are read again after the yaw write, so the roll change builds on the new yaw.
 		float zRotation = transform.localEulerAngles.z + FPSTouchPadScr.position.y;
-		Vector3 eyeVectorVar2 = transform.localEulerAngles;
-		eyeVectorVar2.z = zRotation;
-		transform.localEulerAngles = eyeVectorVar2;
+		Vector3 rollAngles = transform.localEulerAngles;
+		rollAngles.z = zRotation;
+		transform.localEulerAngles = rollAngles;
 	}
 	
 	public virtual void  Main (){}
