@@ -96,7 +96,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 	{
 		while (true)
 		{
-			if (!canFire && !animation.IsPlaying("idle") && !(navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance))
+			if (!canFire && !animation.IsPlaying("idle") && navMeshAgent.remainingDistance > navMeshAgent.stoppingDistance)
 			{
 				audio.PlayOneShot(runSound, 5);
 			}
@@ -181,7 +181,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 			firingTimer = 0;
 			fireAnim = true;
 			firstFire = true;
-			if (!(navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance))
+			if (navMeshAgent.remainingDistance > navMeshAgent.stoppingDistance)
 			{
 				navMeshAgent.speed = 6;
 				animation.CrossFade(runAnimName, 0.6f);
@@ -205,7 +205,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 		}
 		if (ambushing)
 		{
-			if (!(navMeshAgent.remainingDistance >= navMeshAgent.stoppingDistance))
+			if (navMeshAgent.remainingDistance < navMeshAgent.stoppingDistance)
 			{
 				if (!target)
 				{
@@ -279,14 +279,14 @@ public class NavFollowSoldier3 : MonoBehaviour
 		}
 		moveWhenFiring = false;
 		canFire = false;
-		if (!(dmgScr.HP >= dmgScr.defHP * 0.6f))
+		if (dmgScr.HP < dmgScr.defHP * 0.6f)
 		{
 			if (dmgScr.ATeam)
 			{
 				navMeshAgent.SetDestination(ScoreKeeper.spawnAPoints[0].transform.position);
 				if (dmgScr.HP > 0)
 				{
-					if (!(navMeshAgent.remainingDistance >= navMeshAgent.stoppingDistance))
+					if (navMeshAgent.remainingDistance < navMeshAgent.stoppingDistance)
 					{
 						myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(ScoreKeeper.spawnBPoints[0].transform.position - myTransform.position), 5 * Time.deltaTime);
 					}
@@ -299,7 +299,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 					navMeshAgent.SetDestination(ScoreKeeper.spawnBPoints[0].transform.position);
 					if (dmgScr.HP > 0)
 					{
-						if (!(navMeshAgent.remainingDistance >= navMeshAgent.stoppingDistance))
+						if (navMeshAgent.remainingDistance < navMeshAgent.stoppingDistance)
 						{
 							myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(ScoreKeeper.spawnAPoints[0].transform.position - myTransform.position), 5 * Time.deltaTime);
 						}
@@ -324,7 +324,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 		target = soundTarget;
 		if (soundTarget)
 		{
-			if (!(ambushing))
+			if (!ambushing)
 			{
 				navMeshAgent.SetDestination(target.position);
 			}
@@ -347,7 +347,7 @@ public class NavFollowSoldier3 : MonoBehaviour
 				navMeshAgent.SetDestination(ambushTrans.position);
 				StartCoroutine(Ambushing());
 			}
-			else if (!(navMeshAgent.remainingDistance > navMeshAgent.stoppingDistance))
+			else if (navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance)
 			{
 				if (!animation.IsPlaying("idle"))
 				{

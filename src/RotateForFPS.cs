@@ -18,7 +18,7 @@ public class RotateForFPS : MonoBehaviour
 	public virtual void Update (){
 		foreach(Touch t in Input.touches){
 			if(t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary){
-				if(!(t.position.x <= Screen.width/2)){
+				if(t.position.x > Screen.width/2){
 					deltaPos = t.deltaPosition * sensitivity * Time.deltaTime;
 				}else{
 					deltaPos = Vector2.zero;

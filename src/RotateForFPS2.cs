@@ -23,7 +23,7 @@ public class RotateForFPS2 : MonoBehaviour
 				for(int i = 0 ; i < count ; i++){
 					Touch t = Input.GetTouch(i);
 					
-					if(t.phase == TouchPhase.Began && !(t.position.x <= Screen.width/2)){
+					if(t.phase == TouchPhase.Began && t.position.x > Screen.width/2){
 						targetId = t.fingerId;
 					}
 				}

@@ -18,7 +18,7 @@ public class RotateForFPS3 : MonoBehaviour
 		foreach(Touch t in Input.touches){
 			if(t.phase == TouchPhase.Began){
 				if(open && currentFingerId == -1){
-					if(!(t.position.x <= Screen.width/2)){
+					if(t.position.x > Screen.width/2){
 						beganTouch = true;
 						currentFingerId = t.fingerId;
 						open = false;
