@@ -1,10 +1,10 @@
-// Jobs 7-20: the stage scenes, a match played by touches, keys and the mouse.
+// The stage scenes, a match played by touches, keys and the mouse.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MatchTests : Play {
-	[Fact] // Job 7: each mode button starts its own match prefab.
+	[Fact] // each mode button starts its own match prefab.
 	public void GameModeButtonsStartTheirMatch () {
 		foreach (var (button, n, match) in new[] { ("1 vs 1", 1, "TDM 1 vs 1"), ("2 vs 2", 1, "TDM 2 vs 2"), ("3 vs 3", 1, "TDM 3 vs 3"), ("4 vs 4 RequireHighSpecs", 1, "TDM 4 vs 4"),
 				("1 vs 1", 2, "KillStreak 1 vs 1"), ("1 vs 2", 1, "KillStreak 1 vs 2"), ("1 vs 3", 1, "KillStreak 1 vs 3"), ("1 vs 4", 1, "KillStreak 1 vs 4") }) {
@@ -18,7 +18,7 @@ public class MatchTests : Play {
 		}
 	}
 
-	[Fact] // Job 8: the points set the target and wake the match; soldiers wake after their timers.
+	[Fact] // the points set the target and wake the match; soldiers wake after their timers.
 	public void PointsToWinWakeTheMatch () {
 		var sk = Match("2 vs 2", 1, "10 Kill");
 		Assert.Equal(10, sk.pointsToWin);
@@ -32,7 +32,7 @@ public class MatchTests : Play {
 		Assert.Equal(new[] { 1, 3 }, new[] { "Soldier A1", "Soldier B3" }.Select(n => Get<DamageReciever>(n).soldierIndex));
 	}
 
-	[Fact] // Job 9: a shot hits with range falloff and the part's multiplier, uses ammo, leaves blood or sparks; reload refills.
+	[Fact] // a shot hits with range falloff and the part's multiplier, uses ammo, leaves blood or sparks; reload refills.
 	public void ShootingDamagesUsesAmmoAndReloads () {
 		WeaponRack.priWep = 5;
 		var sk = Match();
@@ -51,7 +51,7 @@ public class MatchTests : Play {
 		Assert.Equal("6", Text("AmmoText"));
 	}
 
-	[Fact] // Job 10: the ammo box and E flip through primary, secondary and tertiary.
+	[Fact] // the ammo box and E flip through primary, secondary and tertiary.
 	public void WeaponChangeFlipsToTheNextGun () {
 		Match();
 		Assert.Equal("31", Text("AmmoText"));
@@ -68,7 +68,7 @@ public class MatchTests : Play {
 		Assert.Equal("31", Text("AmmoText"));
 	}
 
-	[Fact] // Job 11: ADS zooms, slows walking, lowers sensitivity, stops the bob; right mouse undoes it.
+	[Fact] // ADS zooms, slows walking, lowers sensitivity, stops the bob; right mouse undoes it.
 	public void AdsZoomsAndSlows () {
 		Match();
 		var cam = Get<Camera>("Main Camera");
@@ -81,7 +81,7 @@ public class MatchTests : Play {
 		Assert.Equal((60f, 5f, 0.2f, 22.5f), (cam.fieldOfView, Get<FirstPersonControl2>("Player").forwardSpeed, walk.bobbingAmount, Get<FPSTouchPad>("TouchPad").sensitivity));
 	}
 
-	[Fact] // Job 12: holding dash or left shift walks fast with the dash bob and pose; letting go restores.
+	[Fact] // holding dash or left shift walks fast with the dash bob and pose; letting go restores.
 	public void DashWhileHeld () {
 		Match();
 		var control = Get<FirstPersonControl2>("Player");
@@ -107,7 +107,7 @@ public class MatchTests : Play {
 		Host.TouchUp(1); Host.Step(1);
 	}
 
-	[Fact] // Job 13: aiming beside an enemy within 40 units locks on; the marker moves and the shot turns to it at lock-on damage.
+	[Fact] // aiming beside an enemy within 40 units locks on; the marker moves and the shot turns to it at lock-on damage.
 	public void AimAssistLocksOnAndTurnsTheShot () {
 		WeaponRack.priWep = 5;
 		var sk = Match();
@@ -119,7 +119,7 @@ public class MatchTests : Play {
 		Assert.InRange(100 - Bot(sk).HP, 87f, 88.5f);
 	}
 
-	[Fact] // Job 14: a right-half drag turns, the joystick walks with bob and steps, the mouse and keys work in debug mode.
+	[Fact] // a right-half drag turns, the joystick walks with bob and steps, the mouse and keys work in debug mode.
 	public void LookAndMove () {
 		string errors = "";
 		Host.LogError = e => errors += e;
@@ -147,7 +147,7 @@ public class MatchTests : Play {
 		Assert.InRange(body.eulerAngles.y, 89f, 91f);
 	}
 
-	[Fact] // Job 15: bot fire lowers HP after protection; death shows "--- %", drops the camera, a kill cam follows, B scores, a respawn; kill-streak mode ends.
+	[Fact] // bot fire lowers HP after protection; death shows "--- %", drops the camera, a kill cam follows, B scores, a respawn; kill-streak mode ends.
 	public void PlayerIsHitDiesAndRespawns () {
 		var sk = Match(damage: 20);
 		for (int i = 0; i < 300 && Text("HPText") == "100 %"; i++) Host.Step(1);
@@ -168,7 +168,7 @@ public class MatchTests : Play {
 		Assert.Contains("Box: -- Game Over --", Host.Drawn);
 	}
 
-	[Fact] // Job 16: a bot finds the player by tag and fires; out of range it chases, then stops and fires again.
+	[Fact] // a bot finds the player by tag and fires; out of range it chases, then stops and fires again.
 	public void BotFindsChasesAndFires () {
 		var sk = Match(damage: 8);
 		Vector2 stick = Centre("MoveJoystick");
@@ -187,7 +187,7 @@ public class MatchTests : Play {
 		Assert.NotEqual("100 %", Text("HPText"));
 	}
 
-	[Fact] // Job 17: a killed bot goes ragdoll, the kill and death are scored, then it respawns at its team's spawn, reset.
+	[Fact] // a killed bot goes ragdoll, the kill and death are scored, then it respawns at its team's spawn, reset.
 	public void BotDiesScoresAndRespawns () {
 		WeaponRack.priWep = 5;
 		var sk = Match();
@@ -204,7 +204,7 @@ public class MatchTests : Play {
 		Assert.True(bot.ragdollColliders.All(r => !r.GetComponent<Collider>().enabled) && bot.dmgColliders.All(d => d.GetComponent<Collider>().enabled));
 	}
 
-	[Fact] // Job 18: the fifth kill ends the match; Main Menu saves the results and loads the menu; kill-streak mode saves its own.
+	[Fact] // the fifth kill ends the match; Main Menu saves the results and loads the menu; kill-streak mode saves its own.
 	public void MatchEndSavesResults () {
 		WeaponRack.priWep = 5;
 		var sk = Match();
@@ -225,7 +225,7 @@ public class MatchTests : Play {
 		Assert.Equal(new[] { 2, 1, 7 }, new[] { "KillStreak", "Death", "AllTimeKill" }.Select(PlayerPrefs.GetInt));
 	}
 
-	[Fact] // Job 19: holding the score button or Tab shows the score board.
+	[Fact] // holding the score button or Tab shows the score board.
 	public void ScoreBoardWhileHeld () {
 		Match();
 		Host.TouchDown(1, Centre("ScoreBoardButton")); Host.Step(2);
@@ -239,7 +239,7 @@ public class MatchTests : Play {
 		Assert.DoesNotContain("Box: -- Score Board --", Host.Drawn);
 	}
 
-	[Fact] // Job 20: pause stops time; the aim settings set there are saved for the next start; Resume goes on.
+	[Fact] // pause stops time; the aim settings set there are saved for the next start; Resume goes on.
 	public void PauseSavesAimSettings () {
 		Match();
 		Tap(Centre("PauseButton"));

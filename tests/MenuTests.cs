@@ -1,4 +1,4 @@
-// Jobs 1-6: the main menu scene, played by taps and GUI presses.
+// The main menu scene, played by taps and GUI presses.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Play {
 	const string Notice = "Box: -- New version available ! --";
 
-	[Fact] // Job 1: the notice on the first three starts, Download, X, none on the fourth.
+	[Fact] // the notice on the first three starts, Download, X, none on the fourth.
 	public void UpdateNoticeShowsOnTheFirstThreeStarts () {
 		Load(Scenes.Menu);
 		Assert.Contains(Notice, Host.Drawn);
@@ -23,7 +23,7 @@ public class MenuTests : Play {
 		Assert.DoesNotContain(Notice, Host.Drawn);
 	}
 
-	[Fact] // Job 2: TDM opens the map list; Close returns; a map and OK load its stage.
+	[Fact] // TDM opens the map list; Close returns; a map and OK load its stage.
 	public void MapSelectLoadsTheChosenStage () {
 		Menu();
 		TapObject("TDM");
@@ -41,7 +41,7 @@ public class MenuTests : Play {
 		Assert.Equal("SceneStage3", Host.LoadedLevel);
 	}
 
-	[Fact] // Job 3: a locked weapon can't be taken; OK fills the slots in order, Pre steps back; the match holds the choice.
+	[Fact] // a locked weapon can't be taken; OK fills the slots in order, Pre steps back; the match holds the choice.
 	public void WeaponSelectFillsTheSlotsForTheNextMatch () {
 		PlayerPrefs.SetInt("AllTimeKill", 30);
 		Menu();
@@ -61,7 +61,7 @@ public class MenuTests : Play {
 		Assert.Equal("101", Text("AmmoText"));
 	}
 
-	[Fact] // Job 4: the board's figures, and the camera gliding to it and back.
+	[Fact] // the board's figures, and the camera gliding to it and back.
 	public void StatisticsBoardShowsTheSavedFigures () {
 		foreach (var (k, v) in new[] { ("AllTimeKill", 12), ("AllTimeDeath", 4), ("Kill", 7), ("Death", 3), ("Win", 3), ("Lose", 2), ("KillStreak", 6) })
 			PlayerPrefs.SetInt(k, v);
@@ -77,7 +77,7 @@ public class MenuTests : Play {
 		Assert.True((rig.position - new Vector3(-0.3291744f, 1.380318f, -9.325521f)).magnitude < 0.1f);
 	}
 
-	[Fact] // Job 5: the three store buttons and the layer-16 link open their URLs.
+	[Fact] // the three store buttons and the layer-16 link open their URLs.
 	public void StoreLinksOpenTheirUrls () {
 		Menu();
 		foreach (var b in new[] { "Falling", "DeadZone", "Dice", "MoreGames" }) TapObject(b);
@@ -85,7 +85,7 @@ public class MenuTests : Play {
 		Assert.Equal(new[] { "falling", "deadzone", "dice" }.Select(n => "OpenURL: market://details?id=com.example." + n).Append("OpenURL: market://details?id=com.SolbeLix.Value"), urls);
 	}
 
-	[Fact] // Job 6: the ad banner, the background fit, and WeaponRack's restored settings that outlive the menu.
+	[Fact] // the ad banner, the background fit, and WeaponRack's restored settings that outlive the menu.
 	public void MenuStartRestoresAimSettingsAndKeepsTheRack () {
 		PlayerPrefs.SetFloat("SquadStrike.AdjustSensi", 1.5f);
 		PlayerPrefs.SetInt("SquadStrike.AimSoothing", 0);

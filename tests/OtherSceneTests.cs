@@ -1,4 +1,4 @@
-// Jobs 21-27: the components no stage uses, in SceneOthers (and the stage where one lives).
+// The components no stage uses, in SceneOthers (and the stage where one lives).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +7,7 @@ public class OtherSceneTests : Play {
 	static float Angle (Vector3 a, Vector3 b) => (float)System.Math.Acos(Mathf.Clamp(Vector3.Dot(a.normalized, b.normalized), -1, 1)) * 57.29578f;
 	static int Count (string name) => Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name);
 
-	[Fact] // Job 21: the melee enemy runs to the player and strikes; HP and blood follow; "You Are Dead" below zero.
+	[Fact] // the melee enemy runs to the player and strikes; HP and blood follow; "You Are Dead" below zero.
 	public void MeleeEnemyStrikesThePlayer () {
 		Load(Scenes.Others);
 		var player = Get<PlayerDamageReciever>("Player");
@@ -20,7 +20,7 @@ public class OtherSceneTests : Play {
 		Assert.Contains("You Are Dead", Log);
 	}
 
-	[Fact] // Job 21: HP regrows once, at its rate, a pause after the latest hit, however many hits came before.
+	[Fact] // HP regrows once, at its rate, a pause after the latest hit, however many hits came before.
 	public void PlayerRegrowsAPauseAfterTheLatestHit () {
 		Host.LoadLevel(Scenes.Others);
 		foreach (var s in Object.FindObjectsOfType(typeof(Spawner))) ((Spawner)s).interval = 0;
@@ -35,7 +35,7 @@ public class OtherSceneTests : Play {
 		Assert.InRange(player.HP, 83, 92);
 	}
 
-	[Fact] // Job 22: the gun soldiers close in and fire at the player: one by its tag, one at the nearest "EnemyPos".
+	[Fact] // the gun soldiers close in and fire at the player: one by its tag, one at the nearest "EnemyPos".
 	public void GunSoldiersCloseInAndFire () {
 		Load(Scenes.Others);
 		Wait(3.5f);
@@ -49,7 +49,7 @@ public class OtherSceneTests : Play {
 		Assert.True(Get<PlayerDamageReciever>("Player").HP < 100);
 	}
 
-	[Fact] // Job 22: while its fire clip plays, the second soldier keeps its target though another comes nearer; then it takes the nearest.
+	[Fact] // while its fire clip plays, the second soldier keeps its target though another comes nearer; then it takes the nearest.
 	public void SoldierKeepsItsTargetWhileTheFireClipPlays () {
 		Load(Scenes.Others);
 		var s2 = Get<NavFollowSoldier2>("Soldier2(Clone)");
@@ -63,7 +63,7 @@ public class OtherSceneTests : Play {
 		Assert.Equal(decoy.transform, s2.target);
 	}
 
-	[Fact] // Job 23: the zombie turns to the player within chase range, walks at it, and stops close by.
+	[Fact] // the zombie turns to the player within chase range, walks at it, and stops close by.
 	public void ZombieWalksToThePlayerAndStops () {
 		Load(Scenes.Others);
 		var zombie = Find("Zombie(Clone)").transform;
@@ -81,7 +81,7 @@ public class OtherSceneTests : Play {
 		Assert.True((zombie.position - stop).magnitude > 1);
 	}
 
-	[Fact] // Job 24: Spawner copies every interval; KillTimer removes gunfire reports; ToAwakeTimer wakes its soldier and goes.
+	[Fact] // Spawner copies every interval; KillTimer removes gunfire reports; ToAwakeTimer wakes its soldier and goes.
 	public void TimersSpawnRemoveAndWake () {
 		Load(Scenes.Others);
 		Assert.Equal(1, Count("Melee(Clone)"));
@@ -100,7 +100,7 @@ public class OtherSceneTests : Play {
 		Assert.True(sk.BTeamMates[0].gameObject.activeInHierarchy);
 	}
 
-	[Fact] // Job 25: the camera rig follows damped and Shake jolts it; Shake shakes for a while; the gun sways; BillBoard; PositionSet.
+	[Fact] // the camera rig follows damped and Shake jolts it; Shake shakes for a while; the gun sways; BillBoard; PositionSet.
 	public void CameraAndBodyEffects () {
 		Load(Scenes.Others);
 		var rig = Find("CameraRig").transform;
@@ -129,7 +129,7 @@ public class OtherSceneTests : Play {
 		Assert.Equal(0, Mathf.DeltaAngle(weaponsBase.eulerAngles.y, 30), 0);
 	}
 
-	[Fact] // Job 26: the RotateForFPS variants turn right-half drags into deltaPos; Tester and Tester2 show theirs; Tester sets the time scale.
+	[Fact] // the RotateForFPS variants turn right-half drags into deltaPos; Tester and Tester2 show theirs; Tester sets the time scale.
 	public void TouchLookVariantsAndOverlays () {
 		Load(Scenes.Others);
 		var spinner = Find("Spinner").transform;

@@ -1,4 +1,4 @@
-// The rules and branches the jobs rest on, a group a test.
+// The rules and branches the game rests on, a group a test.
 using System.Linq;
 using UnityEngine;
 using Xunit;
