@@ -5,7 +5,6 @@
  * Update then latches one finger per instance, counts taps, passes a newly latched finger to other
  * Joystick components, and applies the dead zone.
  */
-using System;
 using System.Collections;
 using UnityEngine;
 
